@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class UICameraControl : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public void ShowShopUI()
+	{
+		transform.parent.GetComponent<UIHouse>().HideXiongDa();
+		UIManager.self.ShowPanel(UIManager.self.ShopUI,true);
+	}
+
+	public void ShowMissionUI()
+	{
+		UIManager.self.ShowPanel(UIManager.self.MissionUI,true);
+	}
+
+	public void ShopBackMain()
+	{
+		transform.parent.GetComponent<UIHouse>().ShowXiongDa();
+		// The camera animation is stopped before returning to the main panel.
+		UIManager.self.UICamera.animation.Stop();
+		UIManager.self.ShowPanel(UIManager.self.MainUI,true);
+	}
+
+	public void ShowMainUI()
+	{
+		UIManager.self.ShowPanel(UIManager.self.MainUI,true);
+	}
+}
