@@ -285,7 +285,7 @@ public class AldeniaSDK : MonoBehaviour
         json["score"] = "" + RankManager.self.getRankScore(0);
         json["dropCount"] = "" + ItemDropMgr.GetActivity(dropActId);
         json["totalPrice"] = ""+PaymentManagerDemo.instance.paymentSdk.TotalPrice;
-        mJavaClass.CallStatic("oldRank", data, json.ToString());
+        mJavaClass.CallStatic("oldRank", data, json.ToJson());
     }
 
     public void onGotRechargeInfo(string info)
@@ -417,7 +417,7 @@ public class AldeniaSDK : MonoBehaviour
             if (rankJsonList.IsArray)
             {
                 Debug.Log("allRankJson:" + rankJsonList.ToString());
-                if (rankUsersInfo == null) rankUsersInfo = new AldeniaUserInfo[rankJsonList.Count];
+                rankUsersInfo = new AldeniaUserInfo[rankJsonList.Count];
                 try
                 {
                     AldeniaUserInfo tmpInfo;
@@ -442,7 +442,7 @@ public class AldeniaSDK : MonoBehaviour
 
     public void updateNickName(string nickName)
     {
-        mJavaClass.CallStatic("updateNickName");
+        mJavaClass.CallStatic("updateNickName", nickName);
     }
     public void onGotBeatRat(string data)
     {
@@ -575,7 +575,7 @@ public class AldeniaSDK : MonoBehaviour
         //打开链接
         else if (activity.data.type == 3)
         {
-            Application.OpenURL(activity.data.image + "");
+            Application.OpenURL(activity.data.value + "");
         }
     }
 
@@ -662,7 +662,7 @@ public class AldeniaSDK : MonoBehaviour
                 cdKey = new AldeniaCDKey();
                 cdKey.status = int.Parse(cdKeyJson["status"] + "");
                 JsonData jsonData = cdKeyJson["data"];
-                if (jsonData != null && jsonData.IsObject)
+                if (jsonData != null && jsonData.IsArray)
                 {
                     cdKey.items = new AldeniaCDKeyItem[jsonData.Count];
                     AldeniaCDKeyItem item = null;
@@ -713,13 +713,13 @@ public class AldeniaSDK : MonoBehaviour
     #region 猜数碎片
 
     /// <summary>
-    /// 获取当前碎片状态，始终返回空字符串
+    /// 获取当前碎片状态
     /// </summary>
     /// <param name="data">碎片类型</param>
-    /// <returns>空字符串</returns>
+    /// <returns>碎片数据</returns>
     public string getPuzzlePieceData(string data)
     {
-        return "";
+        return mJavaClass.CallStatic<string>("getPuzzlePieces", data);
     }
 
     #endregion
@@ -1115,4 +1115,65 @@ public class AldeniaUserInfo
     /// 分数
     /// </summary>
     public string score = "0";
+}
+/// <summary>
+/// 排行榜奖励，json为奖励内容
+/// </summary>
+public class AldeniaReward
+{
+    public string json;
+    public int type;
+
+    public AldeniaReward(string json, int type)
+    {
+        this.json = json;
+        this.type = type;
+    }
+}
+/// <summary>
+/// 活动信息
+/// </summary>
+public class AldeniaActivity
+{
+    public int status;
+    public AldeniatActivityData data;
+}
+/// <summary>
+/// 活动内容：type(1:点击进入游戏，2:不可点击，3：点击跳转链接),value(要传的参数),image(图片路径)
+/// </summary>
+public class AldeniatActivityData
+{
+    public int type;
+    public string image;
+    public string value;
+}
+/// <summary>
+/// 充值列表
+/// </summary>
+public class AldeniaRecharge
+{
+    public int status;
+    public int[] data;
+}
+/// <summary>
+/// 猜数碎片
+/// </summary>
+public class AldeniaPuzzlePiece
+{
+    public int status;
+    public int data;
+}
+/// <summary>
+/// 比赛场激活码
+/// </summary>
+public class AldeniaCDKey
+{
+    public int status;
+    public AldeniaCDKeyItem[] items;
+}
+public class AldeniaCDKeyItem
+{
+    public int type;
+    public int goodId;
+    public int num;
 }

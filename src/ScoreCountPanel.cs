@@ -184,12 +184,12 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox
 			//根据掉落类型显示不同的奖励图片
 			//兼容以前的类型，后台给的类型为0,1...配置表用的类型为1,2...需要+1
 			string imgName = (icon [0] + 1) + string.Empty;
-			// Type 9 picks a sprite by count: under 300 uses _1, 301 to 499 uses _2, and anything
-			// else (including exactly 300) uses _3.
+			// Type 9 picks a sprite by count: under 300 uses _1, 300 to 499 uses _2, and 500 or more
+			// uses _3.
 			if (imgName == "9") {//初级重生鹅
 				if (icon [1] < 300)
 					imgName += "_1";
-				else if (icon [1] > 300 && icon [1] < 500)
+				else if (icon [1] >= 300 && icon [1] < 500)
 					imgName += "_2";
 				else
 					imgName += "_3";
@@ -345,7 +345,7 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox
 
 	void ShowRoleUI (int roleId)
 	{
-		RoleUI.self.curRoleId = roleId;
+		SelectRoleUI.self.curRoleId = roleId;
 		GameManager.self.OnMenu ();
 		UIManager.self.MainUI.SendMessage ("OnShop");
 	}
@@ -354,7 +354,7 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox
 	{
 		UIManager.self.ShowPanel (UIManager.self.ScoreCountUI, false);
 		GameManager.self.OnMenu ();
-		RoleUI.self.curRoleId = RoleManager.self.GetNextLockId ();
+		SelectRoleUI.self.curRoleId = RoleManager.self.GetNextLockId ();
 		UIManager.self.MainUI.SendMessage ("OnShop");
 		CancelInvoke();
 	}
@@ -398,23 +398,16 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox
 		if (curImg < 0 || curImg > imgs.Length)
 			return;
 		Vector3 dir = new Vector3 (200f, 0f, 0f);
-		GameObject lastGO = null;
+		// Rotates the images by one before they move: left for next, right for last.
+		GameObject[] lastImgs = (GameObject[])imgs.Clone ();
+		for (int i=0; i<imgs.Length; i++)
+			imgs [i] = lastImgs [(i + (formRight ? 1 : imgs.Length - 1)) % imgs.Length];
 		for (int i=0; i<imgs.Length; i++) {
 			if (Mathf.Abs (i - 2) <= 2) {
-				// The multiplier is (i-2)*1.2i, so offsets grow non-linearly, e.g. i=3 gives x=720
-				// and i=1 gives x=-240.
-				TweenPosition.Begin (imgs [i], 0.3f, dir * (i - 2) * (i * 1.2f));
+				// The five slots are spaced evenly, 240 apart, around the centre slot 2.
+				TweenPosition.Begin (imgs [i], 0.3f, dir * (i - 2) * 1.2f);
 			} else {
 				imgs [i].transform.localPosition = new Vector3 (Screen.width * 2f, 0f, 0f);
-			}
-			if (lastGO == null)
-				lastGO = imgs [i];
-			if (i < imgs.Length - 1) {
-				// Rotates the array left by one on every call, so the image order changes each
-				// time this runs.
-				imgs [i] = imgs [i + 1];
-			} else {
-				imgs [i] = lastGO;
 			}
 		}
 		

@@ -8,10 +8,16 @@ public class SelectRoleUI : MonoBehaviour
 	/// <summary>
 	/// curRoleId is 1-based and maps to child index curRoleId-1 of roles.
 	/// </summary>
-	private int curRoleId = 1;
+	public int curRoleId = 1;
+	public static SelectRoleUI self;
 	private int MaxRoles = 0;
 
 	public UISprite selectBtn;
+
+	void Awake ()
+	{
+		self = this;
+	}
 
 	// Use this for initialization
 	void Start ()

@@ -39,6 +39,7 @@ public class SevenDayRewardUI : MonoBehaviour
 	
 	void getLoginDay ()
 	{
+		isGet = true;
 		// The default "-1_0_0" never matches a real day, so the first launch counts as a new day
 		// 1.
 		string decodeStr = MD5Code.Decode (PlayerPrefs.GetString ("loginDay", MD5Code.Encode ("-1_0_0")));

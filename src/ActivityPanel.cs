@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ActivityPanel : MonoBehaviour
+{
+	public void show ()
+	{
+		gameObject.SetActive (true);
+	}
+
+	public void hide ()
+	{
+		gameObject.SetActive (false);
+	}
+}

@@ -1,0 +1,4 @@
+public interface IOpenBox
+{
+	void ShowAnim (int[][] iconArr, string[] tipArr);
+}

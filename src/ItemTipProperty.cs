@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ItemTipProperty : MonoBehaviour
+{
+	public int type;
+}

@@ -1,0 +1,5 @@
+public class Mission
+{
+	public string detail;
+	public bool isComplete;
+}

@@ -1,0 +1,5 @@
+public class MissionList
+{
+	public Mission[] missions;
+	public string awardDetail;
+}

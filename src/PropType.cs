@@ -1,0 +1,9 @@
+public enum PropType
+{
+	Magnet,
+	Flyer,
+	DoubleCoin,
+	StartFlyer,
+	Helmet,
+	PlayTimeDoubleCoin
+}
