@@ -535,7 +535,7 @@ public class AldeniaSDK : MonoBehaviour
             }
         }
 
-        if (this.activity.data.image.Length > 0)
+        if (this.activity.data != null && this.activity.data.image.Length > 0)
         {
             if (activityImage != null) Destroy(activityImage);
             activityImage = new GameObject();
@@ -961,7 +961,7 @@ public class AldeniaSDK : MonoBehaviour
             return;
 
 
-        string dataStr = "{\"logid\":\"" + logId + "\",\"score\":\"" + score + "\",\"distance\":\"" + distance + "\",\"revieveCount\":\"" + revieveCount + "\",\"itemCosts\":\"" + JsonMapper.ToJson(itemCosts) + "\"}";
+        string dataStr = "{\"logid\":\"" + logId + "\",\"score\":\"" + score + "\",\"distance\":\"" + distance + "\",\"revieveCount\":\"" + revieveCount + "\",\"itemCosts\":\"" + JsonMapper.ToJson(itemCosts).Replace("\"", "\\\"") + "\"}";
         Debug.Log("sendPlayLog:" + dataStr);
         mJavaClass.CallStatic("addRechargeLogT", dataStr, "");
     }

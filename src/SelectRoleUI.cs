@@ -63,12 +63,11 @@ public class SelectRoleUI : MonoBehaviour
 	IEnumerator SwitchToNextRole ()
 	{
 		GameObject role = roles.transform.GetChild (curRoleId - 1).gameObject;
+		// The id changes as the walk-out starts, so a second tap during it is bounded by the new role.
+		curRoleId++;
 		role.animation.Play ("WalkOutMirror");
 		yield return new WaitForSeconds (role.animation ["WalkOutMirror"].length);
 		role.SetActive (false);
-		// The id changes only after the walk-out animation, so a second tap during it still sees
-		// the old role.
-		curRoleId++;
 		role = roles.transform.GetChild (curRoleId - 1).gameObject;
 		role.SetActive (true);
 
@@ -89,10 +88,10 @@ public class SelectRoleUI : MonoBehaviour
 	IEnumerator SwitchToPreRole ()
 	{
 		GameObject role = roles.transform.GetChild (curRoleId - 1).gameObject;
+		curRoleId--;
 		role.animation.Play ("WalkOutMirror");
 		yield return new WaitForSeconds (role.animation ["WalkOutMirror"].length);
 		role.SetActive (false);
-		curRoleId--;
 		role = roles.transform.GetChild (curRoleId - 1).gameObject;
 		role.SetActive (true);
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Seven-day login reward; the day count is kept as an encoded "day_count_claimed" string.
+/// Seven-day login reward; the day count is kept as an encoded "date_count_claimed" string.
 /// </summary>
 public class SevenDayRewardUI : MonoBehaviour
 {
@@ -28,9 +28,8 @@ public class SevenDayRewardUI : MonoBehaviour
 	{
 		if (loginDay >= 7)
 			loginDay = 7;
-		// Records today's day of the month, the streak and claimed = 1, so reopening the same day
-		// shows nothing.
-		PlayerPrefs.SetString ("loginDay", MD5Code.Encode (System.DateTime.Now.Day + "_" + loginDay+"_1"));
+		// Records today's date, the streak and claimed = 1, so reopening the same day shows nothing.
+		PlayerPrefs.SetString ("loginDay", MD5Code.Encode (System.DateTime.Now.ToString ("yyyyMMdd") + "_" + loginDay+"_1"));
 		// Day n pays n*500 coins, e.g. day 7 pays 3500.
 		PlayerData.self.AddCoin (loginDay * 500);
 		UIManager.self.showAlertTip ("恭喜获得金币x" + loginDay * 500);
@@ -43,13 +42,12 @@ public class SevenDayRewardUI : MonoBehaviour
 		// The default "-1_0_0" never matches a real day, so the first launch counts as a new day
 		// 1.
 		string decodeStr = MD5Code.Decode (PlayerPrefs.GetString ("loginDay", MD5Code.Encode ("-1_0_0")));
-		//3_6_0
+		//20141213_6_0
 		string[] loginInfo = decodeStr.Split ('_');
 		
 		loginDay = int.Parse (loginInfo [1]);
-		// Only the day of the month is compared, so any different day, even after a gap of weeks,
-		// still extends the streak.
-		if (int.Parse (loginInfo [0]) != System.DateTime.Now.Day) {
+		// Any other date, even after a gap of weeks, still extends the streak.
+		if (loginInfo [0] != System.DateTime.Now.ToString ("yyyyMMdd")) {
 			isGet = false;
 			loginDay++;
 		} else {

@@ -23,7 +23,7 @@ public class ScreenTests : SceneTest
 		Send ("SevenDayRewardUI", "OnSure");
 		Assert.True (Coin == 500 && !On ("SevenDayRewardUI") && On ("AlertTipUI"));
 		Assert.Contains ("500", Get<UILabel> ("alertTipLabel").text);
-		Assert.Equal (DateTime.Now.Day + "_1_1", MD5Code.Decode (PlayerPrefs.GetString ("loginDay")));
+		Assert.Equal (DateTime.Now.ToString ("yyyyMMdd") + "_1_1", MD5Code.Decode (PlayerPrefs.GetString ("loginDay")));
 		// day 3 claimed on another day of the month
 		PlayerPrefs.SetString ("loginDay", MD5Code.Encode (DateTime.Now.Day % 28 + 1 + "_3_1"));
 		Get<MainUI> ("MainUI").sevenDayReward.show ();
@@ -93,10 +93,13 @@ public class ScreenTests : SceneTest
 		Send ("SelectRoleUI", "OnSelect");
 		Wait (0f);
 		Assert.True (RoleManager.self.roleId == 2 && Get<UISprite> ("selectBtn").spriteName == "77");
+		// Second taps during the walk-out stop at the first / last role.
+		Send ("SelectRoleUI", "OnPre");
 		Send ("SelectRoleUI", "OnPre");
 		Wait (1.1f);
-		Assert.True (On ("Role1") && !On ("Role2") && Get<UISprite> ("selectBtn").spriteName == "76");
-		SelectRoleUI.self.curRoleId = 4;
+		Assert.True (SelectRoleUI.self.curRoleId == 1 && On ("Role1") && !On ("Role2") && Get<UISprite> ("selectBtn").spriteName == "76");
+		SelectRoleUI.self.curRoleId = 3;
+		Send ("SelectRoleUI", "OnNext");
 		Send ("SelectRoleUI", "OnNext");
 		Wait (1.1f);
 		Assert.Equal (4, SelectRoleUI.self.curRoleId);
@@ -153,7 +156,7 @@ public class ScreenTests : SceneTest
 		Assert.True (p.GetPropNum (PropType.StartFlyer) == 0 && PlayerControl.self.isFlying && !On ("flyButton"));
 		Assert.Contains ("PlayOneShot fly", log.ToString ());
 		Sdk.sendPlayLog (0, 0, 0);
-		Assert.Contains ("[\"2_1\",\"1_1\"]", log.ToString ());
+		Assert.Contains ("[\\\"2_1\\\",\\\"1_1\\\"]", log.ToString ());
 	}
 
 	[Fact]
@@ -195,7 +198,7 @@ public class ScreenTests : SceneTest
 			new[] { b.score.text, b.coin.text, b.distance.text, b.level.text, b.scoreAddLabel.text, b.coinAddLabel.text });
 		Assert.Equal (375.2406f * 0.75f, b.exp.transform.localScale.x, 3);
 		Assert.True (Called ("addRankDataT({\"score\":\"1020\"") && Called ("addRechargeLogT"));
-		Assert.Contains ("[\"1_1\"]", log.ToString ());
+		Assert.Contains ("[\\\"1_1\\\"]", log.ToString ());
 	}
 
 	[Fact]

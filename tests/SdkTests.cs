@@ -152,7 +152,7 @@ public class SdkTests : SceneTest
 		Sdk.useItem (1);
 		Sdk.useItem (2);
 		Sdk.sendPlayLog (100, 200, 1);
-		Assert.True (Called ("addRechargeLogT({\"logid\":\"1\",\"score\":\"100\",\"distance\":\"200\",\"revieveCount\":\"1\",\"itemCosts\":\"[\"1_2\",\"2_1\"]\"}, )"));
+		Assert.True (Called ("addRechargeLogT({\"logid\":\"1\",\"score\":\"100\",\"distance\":\"200\",\"revieveCount\":\"1\",\"itemCosts\":\"[\\\"1_2\\\",\\\"2_1\\\"]\"}, )"));
 		Sdk.resetPlayInfo ();
 		Sdk.sendPlayLog (1, 2, 0);
 		Assert.True (Called ("addRechargeLogT({\"logid\":\"1\",\"score\":\"1\",\"distance\":\"2\",\"revieveCount\":\"0\",\"itemCosts\":\"[]\"}, )"));
