@@ -290,9 +290,8 @@ public class AldeniaSDK : MonoBehaviour
 
     public void onGotRechargeInfo(string info)
     {
-        string str = info;
-        Debug.Log(string.Concat("onGotRechargeInfo:", str));
-        UIManager.self.activityDesUI.refresh(str);
+        Debug.Log("onGotRechargeInfo:" + info);
+        UIManager.self.activityDesUI.refresh(info);
     }
 
     /// <summary>
@@ -350,8 +349,7 @@ public class AldeniaSDK : MonoBehaviour
             UIManager.self.internetTipUI.Show();
             return;
         }
-        string rankRewardStr = string.Empty;
-        rankRewardStr = mJavaClass.CallStatic<string>("putMyReward", phone);
+        string rankRewardStr = mJavaClass.CallStatic<string>("putMyReward", phone);
         if (Application.platform != RuntimePlatform.Android)
         {
             rankRewardStr = getRankRewardStr_editor;
@@ -575,7 +573,7 @@ public class AldeniaSDK : MonoBehaviour
         //打开链接
         else if (activity.data.type == 3)
         {
-            Application.OpenURL(activity.data.value + "");
+            Application.OpenURL(activity.data.value);
         }
     }
 
@@ -848,29 +846,29 @@ public class AldeniaSDK : MonoBehaviour
 			{
 				string arrayData = cdK["data"][i] + "";
 				string[] items = arrayData.Split('_');
-				switch(items[0] + "")
+				switch(items[0])
 				{
 				case "1":
-					if(items[1]+"" == "1")
+					if(items[1] == "1")
 					{
-						PropManager.self.AddPropNum(PropType.Helmet,int.Parse(items[2] + ""));
-					}else if(items[1]+"" == "2")
+						PropManager.self.AddPropNum(PropType.Helmet,int.Parse(items[2]));
+					}else if(items[1] == "2")
 					{
-						PropManager.self.AddPropNum(PropType.Magnet,int.Parse(items[2] + ""));
-					}else if(items[1]+"" == "3")
+						PropManager.self.AddPropNum(PropType.Magnet,int.Parse(items[2]));
+					}else if(items[1] == "3")
 					{
-						PropManager.self.AddPropNum(PropType.StartFlyer,int.Parse(items[2] + ""));
+						PropManager.self.AddPropNum(PropType.StartFlyer,int.Parse(items[2]));
 					}
 					break;
 				case "2":
-					PlayerData.self.AddCoin(int.Parse(items[1] + ""));
+					PlayerData.self.AddCoin(int.Parse(items[1]));
 					break;
                 case "3":
-                    PlayerData.self.AddDiamond(int.Parse(items[1] + ""));
+                    PlayerData.self.AddDiamond(int.Parse(items[1]));
                     break;
 
                 case "4":
-                    PlayerData.self.onBuyRoleSuccess(int.Parse(items[1] + ""));
+                    PlayerData.self.onBuyRoleSuccess(int.Parse(items[1]));
                     break;
 				case "5":
 					PaymentManagerDemo.instance.paymentSdk.getFreeVersion();

@@ -85,7 +85,7 @@ public class ScoreBoard : MonoBehaviour
 		exp.transform.localScale = new Vector3 (375.2406f * ExpManager.self.GetCurLevelPercent (), 43.81f, 0f);
 
 		// The label shows only the added part, e.g. 1000 at level 20 gives "+200".
-		scoreAddLabel.text = "加成\n+" + Mathf.FloorToInt (PlayerControl.self.Score * (ExpManager.self.curLevel / 100f)) + string.Empty;
-		coinAddLabel.text = "加成\n+" + Mathf.FloorToInt (PlayerControl.self.PlayCoin * RoleManager.self.GetCoinAdd ()) + string.Empty;
+		scoreAddLabel.text = "加成\n+" + Mathf.FloorToInt (PlayerControl.self.Score * (ExpManager.self.curLevel / 100f));
+		coinAddLabel.text = "加成\n+" + Mathf.FloorToInt (PlayerControl.self.PlayCoin * RoleManager.self.GetCoinAdd ());
 	}
 }
