@@ -4,7 +4,7 @@ public class PlayerData : MonoBehaviour
 {
 	public static PlayerData self;
 	//本局复活次数
-	public int susuivalCount;
+	public int reviveCount;
 
 	public int coin { get { return PlayerPrefs.GetInt ("coin", 0); } }
 

@@ -61,7 +61,7 @@ public class ScoreBoard : MonoBehaviour
 			// Only a new high score is reported, using the same floored bonus score that was
 			// checked.
 			PlatformSDKManager.instance.onGameOver (Mathf.FloorToInt (PlayerControl.self.Score * (1 + ExpManager.self.curLevel / 100f)), 
-				Mathf.FloorToInt (PlayerControl.self.Distance), PlayerData.self.susuivalCount);
+				Mathf.FloorToInt (PlayerControl.self.Distance), PlayerData.self.reviveCount);
 		}
 		
 

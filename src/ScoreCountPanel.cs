@@ -360,7 +360,7 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox
 	}
 	int lastImg = -1;
 	int curImg = -1;
-	bool formRight = true;
+	bool fromRight = true;
 	/// <summary>
 	/// Moves to the next image, wrapping from the last back to 0.
 	/// </summary>
@@ -373,7 +373,7 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox
 
 		if (curImg >= imgs.Length)
 			curImg = 0;
-		formRight = true;
+		fromRight = true;
 		changeImg ();
 	}
 
@@ -387,7 +387,7 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox
 
 		if (curImg < 0)
 			curImg = imgs.Length - 1;
-		formRight = false;
+		fromRight = false;
 		changeImg ();
 	}
 	
@@ -401,7 +401,7 @@ public class ScoreCountPanel : MonoBehaviour,IOpenBox
 		// Rotates the images by one before they move: left for next, right for last.
 		GameObject[] lastImgs = (GameObject[])imgs.Clone ();
 		for (int i=0; i<imgs.Length; i++)
-			imgs [i] = lastImgs [(i + (formRight ? 1 : imgs.Length - 1)) % imgs.Length];
+			imgs [i] = lastImgs [(i + (fromRight ? 1 : imgs.Length - 1)) % imgs.Length];
 		for (int i=0; i<imgs.Length; i++) {
 			if (Mathf.Abs (i - 2) <= 2) {
 				// The five slots are spaced evenly, 240 apart, around the centre slot 2.
