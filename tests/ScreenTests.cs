@@ -16,7 +16,7 @@ public class ScreenTests : SceneTest
 	static ScoreCountPanel Result => Get<ScoreCountPanel> ("ScoreCountUI");
 
 	[Fact]
-	public void J1_LoginRewardPaysByStreakDay ()
+	public void LoginRewardPaysByStreakDay ()
 	{
 		Assert.True (On ("SevenDayRewardUI"));
 		Assert.Equal (6.5f, X ("arrow"));
@@ -33,7 +33,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J1_SameDayRewardShowsNothing ()
+	public void SameDayRewardShowsNothing ()
 	{
 		Send ("SevenDayRewardUI", "OnSure");
 		Get<MainUI> ("MainUI").sevenDayReward.show ();
@@ -45,7 +45,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J2_ShopTabsAndBack ()
+	public void ShopTabsAndBack ()
 	{
 		Send ("MainUI", "OnShop");
 		Send ("ShopUI", "OnSkill");
@@ -62,7 +62,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J3_CameraEventsSwitchPanels ()
+	public void CameraEventsSwitchPanels ()
 	{
 		SelectRoleUI.self.curRoleId = 2;
 		Send ("UICamera", "ShowShopUI");
@@ -80,7 +80,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J4_RoleSelectWalksBoundedSelectsAndShowsInfo ()
+	public void RoleSelectWalksBoundedSelectsAndShowsInfo ()
 	{
 		Send ("SelectRoleUI", "OnPre");
 		Wait (1.1f);
@@ -110,7 +110,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J5_SkillUpgradesPayAndRaiseLevels ()
+	public void SkillUpgradesPayAndRaiseLevels ()
 	{
 		PlayerPrefs.SetInt ("DoubleCoinLevel", 3);
 		PlayerData.self.AddCoin (3300);
@@ -128,7 +128,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J5_UnpaidUpgradeChangesNothingAndLevel5HidesBuy ()
+	public void UnpaidUpgradeChangesNothingAndLevel5HidesBuy ()
 	{
 		PlayerData.self.AddCoin (499);
 		PlayerPrefs.SetInt ("StartFlyerLevel", 4);
@@ -142,7 +142,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J6_StartPanelUsesFlyerAndDoubleCoin ()
+	public void StartPanelUsesFlyerAndDoubleCoin ()
 	{
 		PropManager p = PropManager.self;
 		p.AddPropNum (PropType.StartFlyer, 1);
@@ -160,7 +160,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J6_MonkeyKingFliesOnEnableAndPanelHidesAfter3s ()
+	public void MonkeyKingFliesOnEnableAndPanelHidesAfter3s ()
 	{
 		RoleManager.self.roleId = 4;
 		Open ("StartGameUI");
@@ -173,7 +173,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J6_FlyWithoutStartFlyerPausesAndOpensProps ()
+	public void FlyWithoutStartFlyerPausesAndOpensProps ()
 	{
 		Master.gameState = GameState.Playing;
 		Open ("StartGameUI");
@@ -183,7 +183,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J7_ScoreBoardCountsBonusesAndReportsHighScore ()
+	public void ScoreBoardCountsBonusesAndReportsHighScore ()
 	{
 		PlayerControl pc = PlayerControl.self;
 		pc.Score = 1000;
@@ -202,7 +202,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J8_ChestDropsOpensAndShowsDrops ()
+	public void ChestDropsOpensAndShowsDrops ()
 	{
 		PlayerPrefs.SetInt ("peach", 5);
 		PlayerPrefs.SetInt ("card_1_2", 1);
@@ -224,7 +224,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J8_Type9DropOf300TakesImage2 ()
+	public void Type9DropOf300TakesImage2 ()
 	{
 		Open ("ScoreCountUI");
 		Result.ShowAnim (new[] { new[] { 8, 299, 0 }, new[] { 8, 300, 0 }, new[] { 8, 500, 0 } }, new string[3]);
@@ -233,7 +233,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J9_ResultButtonsLeadToMenuShopRankAndPanels ()
+	public void ResultButtonsLeadToMenuShopRankAndPanels ()
 	{
 		Open ("MainUI", false);
 		Open ("ScoreCountUI");
@@ -256,7 +256,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J9_CarouselNextAndLastMoveEvenlyBothWays ()
+	public void CarouselNextAndLastMoveEvenlyBothWays ()
 	{
 		Open ("ScoreCountUI");
 		Send ("ScoreCountUI", "next");
@@ -270,7 +270,7 @@ public class ScreenTests : SceneTest
 	static IEnumerable<float> Imgs () => Enumerable.Range (1, 5).Select (i => (float)Math.Round (X ("img" + i)));
 
 	[Fact]
-	public void J10_LimitTipShowsLimitAndEachButtonClosesWithCode1 ()
+	public void LimitTipShowsLimitAndEachButtonClosesWithCode1 ()
 	{
 		List<int> codes = new List<int> ();
 		PaymentManagerDemo.instance.paymentSdk.callbackFunc = codes.Add;
@@ -286,7 +286,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J11_LoadingShowsHidesAndTimesOutAfter10s ()
+	public void LoadingShowsHidesAndTimesOutAfter10s ()
 	{
 		ShotLoadingUI loading = Get<ShotLoadingUI> ("ShotLoadingUI");
 		loading.show ();
@@ -301,7 +301,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J12_TiltMovesPointerAndTurnsRoleClamped ()
+	public void TiltMovesPointerAndTurnsRoleClamped ()
 	{
 		Master.gameMode = GameMode.SinglePlankBridge;
 		Input.acceleration = new Vector3 (0.5f, 0f, 0f);
@@ -315,7 +315,7 @@ public class ScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void J13_TextureStepsBySeventhsAndStopsAtSixSevenths ()
+	public void TextureStepsBySeventhsAndStopsAtSixSevenths ()
 	{
 		Material m = Find ("TextureMove").renderer.material;
 		Wait (1 / 30f);

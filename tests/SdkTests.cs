@@ -14,7 +14,7 @@ public class SdkTests : SceneTest
 	static string RankText { get { return Find ("rankLabel").GetComponent<UILabel> ().text; } }
 
 	[Fact]
-	public void J14_StartInitsSdkAndOpensActivity ()
+	public void StartInitsSdkAndOpensActivity ()
 	{
 		Assert.True (Called ("initAPIT(, 1001, 1, 1, )"));
 		Assert.True (Called ("getLogInitT(onGotInitLog)"));
@@ -25,7 +25,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J15_ActivityClickRemovesImageAndClosesPanel ()
+	public void ActivityClickRemovesImageAndClosesPanel ()
 	{
 		Wait (0f);
 		Send ("AldeniaSDK", "onActivityClick");
@@ -34,7 +34,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void Mend4_TypeThreeActivityOpensItsLink ()
+	public void TypeThreeActivityOpensItsLink ()
 	{
 		// No launch can answer a type-3 activity: the editor data is private.
 		typeof (AldeniaSDK).GetField ("activityStr_editor", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (Sdk, "{'status':1,'data':{'type':3,'value':'http://link','image':'pic.png'}}");
@@ -44,7 +44,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J16_RankReplyShownAndRankCallsReachSdk ()
+	public void RankReplyShownAndRankCallsReachSdk ()
 	{
 		Send ("AldeniaSDK", "onGotRankInfo", Rank (2));
 		Assert.True (Find ("RankPanel").activeSelf);
@@ -63,7 +63,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J16_RankReplyWithoutCount ()
+	public void RankReplyWithoutCount ()
 	{
 		Send ("AldeniaSDK", "onGotRankInfo", Rank (1, ""));
 		Assert.Equal ("100000+", Sdk.curUserCount);
@@ -71,7 +71,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void Mend9_EachRankReplyReplacesTheList ()
+	public void EachRankReplyReplacesTheList ()
 	{
 		Send ("AldeniaSDK", "onGotRankInfo", Rank (2));
 		Send ("AldeniaSDK", "onGotRankInfo", Rank (1));
@@ -81,7 +81,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J17_PackageListKeepsDropActivityAndPackage ()
+	public void PackageListKeepsDropActivityAndPackage ()
 	{
 		Send ("AldeniaSDK", "onGotPackageListData", "{\"dropid\":5,\"status\":1,\"data\":{\"id\":\"7\",\"image\":\"a.png\",\"sys\":\"2\"}}");
 		Assert.True (Find ("actIcon").activeSelf);
@@ -96,7 +96,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J18_PackagesAndCDKeysAskSdkAndGrantReward ()
+	public void PackagesAndCDKeysAskSdkAndGrantReward ()
 	{
 		Send ("AldeniaSDK", "getPackageData", "7");
 		Assert.True (Called ("getPacksT(7, onGotPackgeData)"));
@@ -112,7 +112,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J19_UserRewardGrantsEachKind ()
+	public void UserRewardGrantsEachKind ()
 	{
 		Send ("AldeniaSDK", "giveUserReward", "{\"data\":[\"1_1_2\",\"1_2_3\",\"1_3_4\",\"2_100\",\"3_5\",\"4_3\",\"5\"]}");
 		Assert.Equal (2, PropManager.self.GetPropNum (PropType.Helmet));
@@ -125,7 +125,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J20_PuzzlePieceAskedAndAdded ()
+	public void PuzzlePieceAskedAndAdded ()
 	{
 		UIManager.self.ShowPanel (Find ("ScoreCountUI"), true);
 		Send ("ScoreCountUI", "SendCardToServer");
@@ -137,7 +137,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J20_RefusedPuzzlePieceAddsNothing ()
+	public void RefusedPuzzlePieceAddsNothing ()
 	{
 		Send ("AldeniaSDK", "onGotPuzzlePieceData", "{\"state\":1,\"data\":2}");
 		Send ("AldeniaSDK", "onGotPuzzlePieceData", "{\"state\":0,\"data\":1}");
@@ -145,7 +145,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J21_LogsSentWithRunItems ()
+	public void LogsSentWithRunItems ()
 	{
 		Send ("AldeniaSDK", "onGotInitLog", "{\"status\":1,\"data\":[1,1,1,1,1]}");
 		Sdk.useItem (1);
@@ -165,7 +165,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J21_LogFlagZeroSendsNothingOnPhone ()
+	public void LogFlagZeroSendsNothingOnPhone ()
 	{
 		Application.platform = RuntimePlatform.Android;
 		Scene.Build ();
@@ -180,7 +180,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J22_SdkPagesAndCallsPassTheirArguments ()
+	public void SdkPagesAndCallsPassTheirArguments ()
 	{
 		string[,] calls = {
 			{ "showBearRecharge", "d", "showBearRecharge(d)" },
@@ -207,7 +207,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J22_NoNetworkShowsTipAndSendsNothing ()
+	public void NoNetworkShowsTipAndSendsNothing ()
 	{
 		PaymentManagerDemo.instance.paymentSdk.isHaveInternet = false;
 		Application.platform = RuntimePlatform.Android;
@@ -229,7 +229,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J23_RechargeInfoAndBeatRateShown ()
+	public void RechargeInfoAndBeatRateShown ()
 	{
 		Send ("AldeniaSDK", "onGotRechargeInfo", "50元");
 		Assert.True (Find ("ActivityDesUI").activeSelf);
@@ -242,7 +242,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J24_EditorDataParsed ()
+	public void EditorDataParsed ()
 	{
 		Assert.Equal (new[] { 50, 200, 500, 1000 }, Sdk.getRecharge ().data);
 		AldeniaPuzzlePiece piece = Sdk.getPuzzlePiece ();
@@ -258,7 +258,7 @@ public class SdkTests : SceneTest
 	}
 
 	[Fact]
-	public void J25_NicknameKeptInPrefs ()
+	public void NicknameKeptInPrefs ()
 	{
 		Assert.Equal ("", Sdk.getJoyNickName ());
 		Send ("AldeniaSDK", "saveJoyName", "bear");
